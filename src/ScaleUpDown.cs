@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class ScaleUpDown : MonoBehaviour {
+
+    public float xScale;
+    public float yScale;
+    public float time;
+    public bool ScaleToFlag;
+    public bool ScaleByFlag;
+    public bool ScaleToOnceFlag;
+	// Use this for initialization
+	void Start ()
+    {
+        if (ScaleByFlag)
+        {
+            // ScaleBy takes priority over ScaleToOnceFlag; if neither is set, ScaleTo ping-pongs.
+            iTween.ScaleBy(gameObject, iTween.Hash("x", xScale, "y", yScale, "time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+        }
+        else if (ScaleToOnceFlag)
+        {
+            iTween.ScaleTo(gameObject, iTween.Hash("x", xScale, "y", yScale, "time", time, "easeType", iTween.EaseType.linear));
+        }
+        else
+        {
+            iTween.ScaleTo(gameObject, iTween.Hash("x", xScale, "y", yScale, "time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+        }
+    }
+}

@@ -51,6 +51,9 @@ namespace UnityEngine
         public virtual string name { get; set; }
         internal bool destroyed;
 
+        /// <summary>False once destroyed, as Unity's objects compare.</summary>
+        public static implicit operator bool(Object obj) => !ReferenceEquals(obj, null) && !obj.destroyed;
+
         /// <summary>A component leaves its object; a GameObject leaves the scene with its children.</summary>
         public static void Destroy(Object obj)
         {

@@ -20,6 +20,7 @@ public class LastScene : MonoBehaviour
 
     public void onYesClick()
     {
+        Application.LoadLevel("LevelSelection");
     }
     public void NextPatient()
     {

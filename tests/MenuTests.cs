@@ -203,4 +203,28 @@ public class MenuTests : EngineTest
         Engine.Run(3.7f);
         Assert.False(screen.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void LastSceneShowsThePatientAndItsPopupGoesOn()
+    {
+        GameManager.Instance.tatooId = 2;
+        var last = Make("Last").AddComponent<LastScene>();
+        last.baloon = Make("Balloon", active: false);
+        last.characters = Make("Patients");
+        for (int i = 0; i < 4; i++) Make("Patient" + i, last.characters, active: false);
+        last.popup = Make("Popup", active: false);
+        Engine.Frame();
+        Assert.True(last.baloon.activeSelf && last.characters.transform.GetChild(2).gameObject.activeSelf);
+        last.NextPatient();
+        Assert.True(last.popup.activeSelf);
+        Engine.Press(KeyCode.Escape);
+        Engine.Frame();
+        Assert.False(last.popup.activeSelf);
+        last.NextPatient();
+        last.onYesClick();
+        Assert.Equal("LevelSelection", Engine.loadedLevel);
+        Assert.Equal(0, PlayerPrefs.GetInt("Level"));
+        last.Home();
+        Assert.Equal("MainMenu", Engine.loadedLevel);
+    }
 }

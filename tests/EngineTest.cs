@@ -16,4 +16,28 @@ public abstract class EngineTest
     protected static void Near(float expected, float actual) => Assert.Equal(expected, actual, 0.02f);
 
     protected static float Alpha(GameObject go) => go.GetComponent<tk2dSprite>().color.a;
+
+    protected static void SetAlpha(GameObject go, float a) => go.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, a);
+
+    protected static GameObject Child(GameObject go, int i) => go.transform.GetChild(i).gameObject;
+
+    protected static float X(Component c) => c.transform.position.x;
+
+    /// <summary>A hidden progress bar whose child 0 starts at height 0.</summary>
+    protected static GameObject Bar(string name)
+    {
+        var bar = Host.Make(name, active: false);
+        Host.Make("Fill", bar).transform.localScale = new Vector3(1f, 0f, 1f);
+        return bar;
+    }
+
+    protected static float Fill(GameObject bar) => bar.transform.GetChild(0).localScale.y;
+
+    /// <summary>Patients or tattoos, one hidden child each, each with a tattoo sprite at child 0.</summary>
+    protected static GameObject Patients(string name, float alpha = 1f)
+    {
+        var all = Host.Make(name);
+        for (int i = 0; i < 6; i++) Host.Sprite("Tattoo", Host.Make("Patient" + i, all, active: false), 0f, 0f, alpha);
+        return all;
+    }
 }

@@ -65,8 +65,7 @@ public class CheckUpLevel
         Cotton.SprayAfterPick = Box("CottonHeld", Cotton.gameObject, 8f, -3.94f, false);
         Cotton.SprayAfterPick.AddComponent<AudioSource>();
         Cotton.SprayEffect = Effect = Sprite("Effect", null, -1.5f, -1f, 0f, false);
-        Cotton.SprayBar = CottonBar = Make("CottonBar", null, 4f, 0f, false);
-        Make("Fill", CottonBar, 4f, 0f).transform.localScale = new Vector3(1f, 0f, 1f);
+        Cotton.SprayBar = CottonBar = Bar("CottonBar");
         Cotton.Pointer = CottonPointer = Box("CottonPointer", null, -1.5f, -1f, false);
         Cotton.StarParticle = Stars;
         BpCuff.Cotton = Cotton.gameObject;

@@ -30,6 +30,17 @@ public static class Host
         return go;
     }
 
+    /// <summary>A hidden progress bar whose child 0 starts at height 0.</summary>
+    public static GameObject Bar(string name)
+    {
+        var bar = Make(name, active: false);
+        Make("Fill", bar).transform.localScale = new Vector3(1f, 0f, 1f);
+        return bar;
+    }
+
+    /// <summary>What a display shows: the text of its child 0.</summary>
+    public static string Text(GameObject display) => display.transform.GetChild(0).GetComponent<tk2dTextMesh>().text;
+
     /// <summary>A tool on the rack: collider, mesh, sound and the idle pulse.</summary>
     public static T Tool<T>(string name, float x, float y, bool active = true) where T : MonoBehaviour, new()
     {

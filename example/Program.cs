@@ -9,7 +9,7 @@ Engine.Frame();
 
 Drag(level.Thermometer.gameObject, -1f, 1.4f);
 Engine.Run(7f);
-System.Console.WriteLine("Thermometer reads " + level.Thermometer.transform.GetChild(0).GetComponent<tk2dTextMesh>().text);
+System.Console.WriteLine("Thermometer reads " + Text(level.Thermometer.gameObject));
 
 Drag(level.Stethoscope.gameObject, 0.3f, -0.6f);
 Engine.Run(8f);
@@ -20,7 +20,7 @@ while (level.BpCuff.GetComponent<DragBpMachine>() != null)
     level.BpCuff.ShowAnim();
     Engine.Run(1f);
 }
-System.Console.WriteLine("BP machine reads " + level.BpMonitor.transform.GetChild(0).GetComponent<tk2dTextMesh>().text);
+System.Console.WriteLine("BP machine reads " + Text(level.BpMonitor));
 Engine.Run(1f);
 
 Drag(level.Cotton.gameObject, -1.5f, -1f, 110);

@@ -21,8 +21,6 @@ public class CheckUpTests : EngineTest
         tool.transform.position = new Vector3(x, y, 0f);
     }
 
-    static string Text(GameObject go) => go.transform.GetChild(0).GetComponent<tk2dTextMesh>().text;
-
     [Fact]
     public void CheckUpShowsThePatientAndNextSavesTheLevel()
     {

@@ -23,14 +23,6 @@ public abstract class EngineTest
 
     protected static float X(Component c) => c.transform.position.x;
 
-    /// <summary>A hidden progress bar whose child 0 starts at height 0.</summary>
-    protected static GameObject Bar(string name)
-    {
-        var bar = Host.Make(name, active: false);
-        Host.Make("Fill", bar).transform.localScale = new Vector3(1f, 0f, 1f);
-        return bar;
-    }
-
     protected static float Fill(GameObject bar) => bar.transform.GetChild(0).localScale.y;
 
     /// <summary>Patients or tattoos, one hidden child each, each with a tattoo sprite at child 0.</summary>

@@ -49,15 +49,13 @@ public class SprayDragTattooMaking : MonoBehaviour
             Pointer.SetActive(false);
             if (Tattoos.transform.GetChild(GameManager.Instance.tatooId).GetComponent<tk2dSprite>().color.a < 1.0f)
             {
-                // The alpha rises by 0.003 per drag frame, so a tattoo starting fully clear needs
-                // about 334 frames, while the outline falls by 0.01 per frame and is gone after
-                // about 100.
+                // The alpha and the bar rise by 0.003 per drag frame, so a tattoo starting fully
+                // clear needs about 334 frames, while the outline falls by 0.01 per frame and is gone
+                // after about 100.
                 Tattoos.transform.GetChild(GameManager.Instance.tatooId).GetComponent<tk2dSprite>().color = new Color(1.0f, 1.0f, 1.0f, Tattoos.transform.GetChild(GameManager.Instance.tatooId).GetComponent<tk2dSprite>().color.a + 0.003f);
                 
                 TattooOutlines.transform.GetChild(GameManager.Instance.tatooId).transform.GetChild(0).GetComponent<tk2dSprite>().color = new Color(1.0f, 1.0f, 1.0f, (TattooOutlines.transform.GetChild(GameManager.Instance.tatooId).transform.GetChild(0).GetComponent<tk2dSprite>().color.a - 0.01f));
-                // The bar grows 0.008 per frame, reaching about 2.7 by the time the alpha fills,
-                // so it can outgrow its frame.
-                SprayBar.transform.GetChild(0).gameObject.transform.localScale = new Vector3(1.0f, SprayBar.transform.GetChild(0).gameObject.transform.localScale.y + 0.008f, 1.0f);
+                SprayBar.transform.GetChild(0).gameObject.transform.localScale = new Vector3(1.0f, SprayBar.transform.GetChild(0).gameObject.transform.localScale.y + 0.003f, 1.0f);
             }
             else
             {

@@ -87,8 +87,7 @@ public class SkinPolishScript : MonoBehaviour
         StarParticle.SetActive(true);
         iTween.MoveTo(gameObject, iTween.Hash("x", -8.0f, "time", 0.5f, "easetype", iTween.EaseType.linear));
         iTween.MoveTo(Injection, iTween.Hash("x", 0.0f, "time", 0.5f, "easetype", iTween.EaseType.linear));
-        // The object is destroyed at once, so its own slide to x -8 never plays; only the
-        // Injection tween is seen.
-        Destroy(gameObject);
+        // Destroying only this script lets the slide to x -8 play and ends the drag.
+        Destroy(gameObject.GetComponent<SkinPolishScript>());
     }
 }

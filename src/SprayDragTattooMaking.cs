@@ -81,7 +81,7 @@ public class SprayDragTattooMaking : MonoBehaviour
         SprayAfterPick.GetComponent<AudioSource>().enabled = false;
         iTween.MoveTo(gameObject, iTween.Hash("x",-8.0f ,"time", 0.5f, "easetype", iTween.EaseType.linear));
         iTween.MoveTo(Injection, iTween.Hash("x", 0.0f, "time", 0.5f, "easetype", iTween.EaseType.linear));
-        // Destroying the object at once cancels its own tween; the Injection slide still runs.
-        Destroy(gameObject);
+        // Destroying only this script lets the slide to x -8 play and ends the drag.
+        Destroy(gameObject.GetComponent<SprayDragTattooMaking>());
     }
 }

@@ -164,7 +164,7 @@ public class TattooMakingTests : EngineTest
         Drag(sprayer.gameObject, 0f, 1f, 290);
         Assert.True(Alpha(Child(sprayer.Tattoos, 3)) >= 1f && !outline.activeSelf);
         Assert.InRange(Fill(sprayer.SprayBar), 0.99f, 1.01f);
-        Assert.False(sprayer.gameObject);
+        Assert.False(sprayer);
         Engine.Run(0.6f);
         Assert.Equal(0f, X(sprayer.Injection.transform));
     }

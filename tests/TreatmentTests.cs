@@ -85,7 +85,7 @@ public class TreatmentTests : EngineTest
         spray.StarParticle = stars;
         Drag(spray.gameObject, 1f, -1f, 105);
         Assert.True(Alpha(spray.SprayEffect) >= 1f && !spray.Tubeeffect.activeSelf);
-        Assert.False(spray.gameObject);
+        Assert.False(spray);
         Engine.Run(0.6f);
         Assert.Equal(0f, X(injection.transform));
     }

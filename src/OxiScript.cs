@@ -34,6 +34,7 @@ public class OxiScript : MonoBehaviour {
     public void OnMask()
     {
         gameObject.GetComponent<MeshRenderer>().enabled = false;
+        gameObject.GetComponent<BoxCollider>().enabled = false;
         OxiScreen.transform.GetChild(2).gameObject.SetActive(true);
         OxiScreen.transform.GetChild(0).gameObject.SetActive(true);
         // The step plays for three seconds before AfterMask clears the screen and slides in the

@@ -15,7 +15,7 @@ Drag(level.Stethoscope.gameObject, 0.3f, -0.6f);
 Engine.Run(8f);
 
 Drag(level.BpCuff.gameObject, 1.5f, -1f);
-while (level.BpCuff.GetComponent<DragBpMachine>() != null)
+while (level.BpCuff)
 {
     level.BpCuff.ShowAnim();
     Engine.Run(1f);

@@ -109,7 +109,7 @@ public class CheckUpTests : EngineTest
         Place(level.Cotton, 0f, -3.94f);
         Drag(level.Cotton.gameObject, -1.5f, -1f, 50, false);
         Assert.InRange(Alpha(level.Effect), 0.4f, 0.6f);
-        Assert.Equal(Alpha(level.Effect), level.CottonBar.transform.GetChild(0).localScale.y, 0.001f);
+        Assert.Equal(Alpha(level.Effect), Fill(level.CottonBar), 0.001f);
         Drag(level.Cotton.gameObject, -1.5f, -1f, 50);
         Assert.True(Alpha(level.Effect) >= 1f);
         Assert.False(level.CottonBar.activeSelf);
@@ -121,7 +121,7 @@ public class CheckUpTests : EngineTest
     public void InjectionEmptiesIntoThePatientThenBringsTheMask()
     {
         level.Effect.SetActive(true);
-        level.Effect.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 1f);
+        SetAlpha(level.Effect, 1f);
         Place(level.Injection, 0f, -4.14f);
         Drag(level.Injection.gameObject, -1.5f, -1f);
         Engine.Run(2f);

@@ -68,8 +68,6 @@ public class StethoScript : MonoBehaviour {
         {
             return;
         }
-        Vector3 point = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f);
-        Vector3 CurrentScreenPoint = Camera.main.ScreenToWorldPoint(point)+ Offset;
         mypos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         gameObject.transform.position = new Vector3(mypos.x, mypos.y,0);
         // The test uses the first child's collider, which is active only while the tool is held.

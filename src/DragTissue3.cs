@@ -37,8 +37,6 @@ public class DragTissue3 : MonoBehaviour
 			gameObject.GetComponent<MeshRenderer> ().enabled = false;
 			gameObject.GetComponent<AudioSource> ().enabled = false;
 			DustPointers.SetActive(false);
-			// Only the one child chosen by tatooId is tested, so Blood must have more than tatooId
-			// children.
 			gameObject.GetComponent<AudioSource> ().enabled = false;
 			iTween.Resume (TissueBox, "ScaleTo");
 		}
@@ -56,6 +54,8 @@ public class DragTissue3 : MonoBehaviour
 		
 		
 		// Progress here depends on time spent over the tattoo, not on any sprite's alpha.
+		// Only the one child chosen by tatooId is tested, so Blood must have more than tatooId
+		// children.
 		if (gameObject.GetComponent<BoxCollider> ().bounds.Intersects (Blood.transform.GetChild (GameManager.Instance.tatooId).gameObject.GetComponent<BoxCollider> ().bounds)) {
 			if (Blood.transform.GetChild (GameManager.Instance.tatooId).gameObject.GetComponent<BoxCollider> ().enabled) {
 				DustPointers.SetActive(false);

@@ -24,8 +24,8 @@ public class CheckUpTests : EngineTest
     [Fact]
     public void CheckUpShowsThePatientAndNextSavesTheLevel()
     {
-        Assert.True(level.Patients.transform.GetChild(1).gameObject.activeSelf);
-        Assert.False(level.Patients.transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(Child(level.Patients, 1).activeSelf);
+        Assert.False(Child(level.Patients, 0).activeSelf);
         Assert.Null(level.Masks.transform.GetChild(1).GetComponent<BoxCollider>());
         Assert.NotNull(level.Masks.transform.GetChild(2).GetComponent<BoxCollider>());
         level.CheckUp.onNextClick();
@@ -46,7 +46,7 @@ public class CheckUpTests : EngineTest
         Engine.Run(3f);
         Assert.Equal("100", Text(level.Thermometer.gameObject));
         Engine.Run(1f);
-        Assert.Equal(0f, level.Stethoscope.transform.position.x);
+        Assert.Equal(0f, X(level.Stethoscope));
         Assert.False(level.Thermometer);
     }
 
@@ -57,14 +57,14 @@ public class CheckUpTests : EngineTest
         Drag(level.Stethoscope.gameObject, 0.3f, -0.6f);
         Assert.Equal(new Vector3(0.36f, -0.64f, 0f), level.Stethoscope.transform.position);
         Engine.Run(1f);
-        Assert.Equal(2.26f, level.Monitor.transform.position.x);
+        Assert.Equal(2.26f, X(level.Monitor.transform));
         Engine.Run(0.3f);
         Assert.True(level.Monitor.transform.GetChild(0).localScale.x < 0.95f);
         Engine.Run(4.3f);
         Assert.True(level.Stethoscope.gameObject.activeSelf);
-        Assert.Equal(8f, level.BpCuff.transform.position.x);
+        Assert.Equal(8f, X(level.BpCuff));
         Engine.Run(1.4f);
-        Assert.Equal(0f, level.BpCuff.transform.position.x);
+        Assert.Equal(0f, X(level.BpCuff));
         Assert.False(level.Stethoscope.gameObject.activeSelf);
     }
 
@@ -87,7 +87,7 @@ public class CheckUpTests : EngineTest
         Assert.Equal("120", Text(level.BpMonitor));
         Assert.False(level.Pump.activeSelf);
         Assert.Equal(-10f, level.BpMonitor.transform.position.y);
-        Assert.Equal(0f, level.Cotton.transform.position.x);
+        Assert.Equal(0f, X(level.Cotton));
         Assert.False(level.BpCuff);
     }
 
@@ -114,7 +114,7 @@ public class CheckUpTests : EngineTest
         Assert.True(Alpha(level.Effect) >= 1f);
         Assert.False(level.CottonBar.activeSelf);
         Engine.Run(0.6f);
-        Assert.Equal(0f, level.Injection.transform.position.x);
+        Assert.Equal(0f, X(level.Injection));
     }
 
     [Fact]
@@ -126,13 +126,13 @@ public class CheckUpTests : EngineTest
         Drag(level.Injection.gameObject, -1.5f, -1f);
         Engine.Run(2f);
         Assert.Equal(0f, level.Injection.Filler.transform.localScale.y);
-        Near(-0.73f, level.Injection.Pullar.transform.position.x - level.Injection.transform.position.x);
+        Near(-0.73f, X(level.Injection.Pullar.transform) - X(level.Injection));
         Assert.True(Alpha(level.Effect) <= 0f);
         Engine.Run(1.5f);
-        Assert.Equal(-8f, level.Injection.transform.position.x);
+        Assert.Equal(-8f, X(level.Injection));
         Assert.True(level.Mask.gameObject.activeSelf && !level.Effect.activeSelf);
         Engine.Run(0.6f);
-        Assert.Equal(0f, level.Mask.transform.position.x);
+        Assert.Equal(0f, X(level.Mask));
     }
 
     [Fact]
@@ -144,7 +144,7 @@ public class CheckUpTests : EngineTest
         Assert.Equal(1.2f, level.Mask.transform.localScale.x);
         Assert.True(level.Steam.activeSelf);
         Engine.Run(1.1f);
-        Assert.Equal(-1.76f, level.OxygenMask.transform.position.x);
+        Assert.Equal(-1.76f, X(level.OxygenMask));
     }
 
     [Fact]
@@ -153,15 +153,15 @@ public class CheckUpTests : EngineTest
         Place(level.OxygenMask, -1.76f, 1f);
         Click(-1.76f, 1f);
         Assert.False(level.OxygenMask.GetComponent<MeshRenderer>().enabled);
-        Assert.True(level.OxygenScreen.transform.GetChild(0).gameObject.activeSelf);
-        Assert.True(level.OxygenScreen.transform.GetChild(2).gameObject.activeSelf);
+        Assert.True(Child(level.OxygenScreen, 0).activeSelf);
+        Assert.True(Child(level.OxygenScreen, 2).activeSelf);
         Engine.Run(2.9f);
         Assert.False(level.Balloons.activeSelf);
         Engine.Run(0.2f);
         Assert.True(level.Balloons.activeSelf);
-        Assert.False(level.OxygenScreen.transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(Child(level.OxygenScreen, 0).activeSelf);
         Engine.Run(1.1f);
-        Assert.Equal(2.55f, level.Next.transform.position.x);
+        Assert.Equal(2.55f, X(level.Next.transform));
         Assert.False(level.OxygenScreen);
         Assert.False(level.Mask.gameObject);
     }

@@ -72,12 +72,12 @@ public class EffectTests : EngineTest
         var pointer = Make("Pointer", null, 1f, 2f).AddComponent<PointerScript>();
         var balloon = Make("Balloon", null, 1f, -6f).AddComponent<BaloonParticle>();
         Engine.Run(0.32f);
-        Near(1.3f, pointer.transform.position.x);
+        Near(1.3f, X(pointer));
         Engine.Run(0.3f);
-        Near(1f, pointer.transform.position.x);
+        Near(1f, X(pointer));
         Engine.Run(2.7f);
         Near(25.8f, balloon.transform.position.y);
-        Near(1f, balloon.transform.position.x);
+        Near(1f, X(balloon));
     }
 
     [Fact]

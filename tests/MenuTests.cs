@@ -111,8 +111,8 @@ public class MenuTests : EngineTest
         return selection;
     }
 
-    static GameObject Level(LevelSelection s, int i) => s.Levels.transform.GetChild(i).gameObject;
-    static bool Marked(LevelSelection s, int i) => Level(s, i).transform.GetChild(2).gameObject.activeSelf;
+    static GameObject Level(LevelSelection s, int i) => Child(s.Levels, i);
+    static bool Marked(LevelSelection s, int i) => Child(Level(s, i), 2).activeSelf;
 
     [Fact]
     public void LevelSelectionUnlocksUpToTheSavedLevel()
@@ -123,11 +123,11 @@ public class MenuTests : EngineTest
         {
             Assert.True(Level(selection, i).GetComponent<BoxCollider>().enabled);
             Assert.Equal(1f, Level(selection, i).transform.GetChild(0).GetComponent<tk2dSprite>().color.r);
-            Assert.False(Level(selection, i).transform.GetChild(1).gameObject.activeSelf);
+            Assert.False(Child(Level(selection, i), 1).activeSelf);
             Assert.Equal(i == 7, Marked(selection, i));
         }
         Assert.False(Level(selection, 8).GetComponent<BoxCollider>().enabled);
-        Assert.True(Level(selection, 8).transform.GetChild(1).gameObject.activeSelf);
+        Assert.True(Child(Level(selection, 8), 1).activeSelf);
         Engine.Run(1.1f);
         Assert.Equal(-2.4f, selection.MyScroller.transform.localPosition.x);
     }
@@ -168,10 +168,10 @@ public class MenuTests : EngineTest
         Engine.Frame();
         selection.ShowCharacters();
         Engine.Run(0.9f);
-        Assert.Equal(9f, selection.Next.transform.position.x);
+        Assert.Equal(9f, X(selection.Next.transform));
         Engine.Run(1.3f);
-        Assert.Equal(0f, selection.MY_Scroller.transform.position.x);
-        Assert.Equal(2.55f, selection.Next.transform.position.x);
+        Assert.Equal(0f, X(selection.MY_Scroller.transform));
+        Assert.Equal(2.55f, X(selection.Next.transform));
         Application.loadedLevel = 3;
         selection.onCharacterClick(null);
         Assert.Equal(4, Engine.loadedLevel);
@@ -214,7 +214,7 @@ public class MenuTests : EngineTest
         for (int i = 0; i < 4; i++) Make("Patient" + i, last.characters, active: false);
         last.popup = Make("Popup", active: false);
         Engine.Frame();
-        Assert.True(last.baloon.activeSelf && last.characters.transform.GetChild(2).gameObject.activeSelf);
+        Assert.True(last.baloon.activeSelf && Child(last.characters, 2).activeSelf);
         last.NextPatient();
         Assert.True(last.popup.activeSelf);
         Engine.Press(KeyCode.Escape);

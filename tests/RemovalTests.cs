@@ -135,7 +135,7 @@ public class RemovalTests : EngineTest
         Drag(steamGun.gameObject, 0f, -1.1f, 205);
         Assert.True(Alpha(steamGun.SteamDrops) >= 1f);
         Engine.Run(0.6f);
-        Assert.Equal(-2.04f, steamGun.Clock.transform.position.x);
+        Assert.Equal(-2.04f, X(steamGun.Clock.transform));
         Assert.True(Child(steamGun.Clock, 0).GetComponent<Animator>().enabled);
         Engine.Run(1.5f);
         Assert.InRange(Alpha(steamGun.SteamDrops), 0.4f, 0.6f);
